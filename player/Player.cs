@@ -106,7 +106,7 @@ public static class Player {
 		float x = 0, y = 0;
 		var point = words.Length == 3 && Number(words[1], out x) && Number(words[2], out y);
 		var command = words.Length > 0 ? words[0] : "";
-		Input.mousePosition = point ? new Vector3(x, y, 0) : Input.mousePosition;
+		if (point) Input.mousePosition = new Vector3(x, y, 0);
 		if (command == "click" && point) {
 			held = true;
 			Frame(true, false);
