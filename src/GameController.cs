@@ -86,7 +86,7 @@ public class GameController : MonoBehaviour {
 	{
 		for(var i = arr.Length-1; i > 0; i--)
 		{
-			var r = Random.Range(0, i);
+			var r = Random.Range(0, i+1);
 			var tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;

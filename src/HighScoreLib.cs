@@ -6,7 +6,7 @@ public class HighScoreLib : MonoBehaviour {
 
 	/// <summary>
 	/// Returns the 1-based rank of the stored entry that equals the score to two decimals, or 0 if
-	/// none matches.
+	/// none matches. Empty places ("99999999") never match.
 	/// </summary>
 	static public int CheckRankIn(string new_score, int highScoreSize) {
 		string nScore = string.Format("{0:0.00}", Convert.ToDouble(new_score));
@@ -23,7 +23,7 @@ public class HighScoreLib : MonoBehaviour {
 		}
 		for (var i=0; i<highScoreSize; i++) {
 			var hScore = string.Format("{0:0.00}", Convert.ToDouble(high_scores[i]));
-			if (hScore == nScore) {
+			if (hScore == nScore && !object.Equals(high_scores[i], "99999999")) {
 				return rank = i + 1;
 			}
 		}

@@ -184,6 +184,7 @@ public class GameTests {
 		Assert.Equal(1, HighScoreLib.CheckRankIn("12.30", 5));
 		Assert.Equal(0, HighScoreLib.CheckRankIn("13", 5));
 		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th", "" }, new[] { "12.3", "15", "18", "20", "13" }.Select(time => HighScoreLib.NewRecordText(time, 5)));
+		Assert.Equal("", HighScoreLib.NewRecordText("99999999", 5));
 	}
 
 	[Fact]
