@@ -45,26 +45,22 @@ public class Button : MonoBehaviour {
 					// Turning sound off puts the off button at the on button's x and moves the on
 					// button to x 400, so only one shows. The choice is stored as 0 under the
 					// Sound key.
-					var gox = GameController.button_sound_onGameObject.transform.position.x;
 					var gosoff = GameController.button_sound_offGameObject.transform.position;
 					gosoff.x = GameController.button_sound_onGameObject.transform.position.x;
 					GameController.button_sound_offGameObject.transform.position = gosoff;
-					var gox2 = 400;
 					var go = GameController.button_sound_onGameObject.transform.position;
-					go.x = gox2;
+					go.x = 400;
 					GameController.button_sound_onGameObject.transform.position = go;
 					GameController.sound = 0;
 					PlayerPrefs.SetInt("Sound", GameController.sound);
 				} else if (gs == "button_sound_off") {
 					// This mirrors the branch above. The on button takes the off button's x, the
 					// off button goes to x 400, and 1 is stored under Sound.
-					var gox = GameController.button_sound_offGameObject.transform.position.x;
 					var gosoff = GameController.button_sound_onGameObject.transform.position;
 					gosoff.x = GameController.button_sound_offGameObject.transform.position.x;
 					GameController.button_sound_onGameObject.transform.position = gosoff;
-					var gox2 = 400;
 					var go = GameController.button_sound_offGameObject.transform.position;
-					go.x = gox2;
+					go.x = 400;
 					GameController.button_sound_offGameObject.transform.position = go;
 					GameController.sound = 1;
 					PlayerPrefs.SetInt("Sound", GameController.sound);

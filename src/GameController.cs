@@ -53,13 +53,11 @@ public class GameController : MonoBehaviour {
 		// does.
 		GameController.sound = PlayerPrefs.GetInt("Sound", 1);
 		if(GameController.sound == 0) {
-			var gox = GameController.button_sound_onGameObject.transform.position.x;
 			var gosoff = GameController.button_sound_offGameObject.transform.position;
 			gosoff.x = GameController.button_sound_onGameObject.transform.position.x;
 			GameController.button_sound_offGameObject.transform.position = gosoff;
-			var gox2 = 400;
 			var go = GameController.button_sound_onGameObject.transform.position;
-			go.x = gox2;
+			go.x = 400;
 			GameController.button_sound_onGameObject.transform.position = go;
 		}
 		
@@ -110,9 +108,8 @@ public class GameController : MonoBehaviour {
 	/// time.
 	/// </summary>
 	virtual public IEnumerator Countdown() {
-		var gox = 0;
 		var bgGameObject = BackgroundCountdownGameObject.transform.position;
-		bgGameObject.x = gox;
+		bgGameObject.x = 0;
 		BackgroundCountdownGameObject.transform.position = bgGameObject;
 		
 		countdown1GameObject.active = false;
@@ -124,9 +121,8 @@ public class GameController : MonoBehaviour {
 		countdown1GameObject.active = true;
 		countdown2GameObject.active = false;
 		yield return new WaitForSeconds(1);
-		var gox2 = 10000;
 		var bgGameObject2 = BackgroundCountdownGameObject.transform.position;
-		bgGameObject2.x = gox2;
+		bgGameObject2.x = 10000;
 		BackgroundCountdownGameObject.transform.position = bgGameObject2;
 		time = 0;
 		start_time = Time.time;
@@ -146,26 +142,23 @@ public class GameController : MonoBehaviour {
 				if("button_pause" == hitInfo.collider.gameObject.name) {
 				if(GameController.pause == false) {
 					GameController.pause = true;
-					var goX = 0;
 					var bggo = bgGameObject.transform.position;
-					bggo.x = goX;
+					bggo.x = 0;
 					bgGameObject.transform.position = bggo;
 					Time.timeScale = 0;
 					}
 				}
 				if("button_resume" == hitInfo.collider.gameObject.name) {
 					GameController.pause = false;
-					var goX2 = 10000;
 					var bggo = bgGameObject.transform.position;
-					bggo.x = goX2;
+					bggo.x = 10000;
 					bgGameObject.transform.position = bggo;
 					Time.timeScale = 1f;
 					return ;
 				}
 				if("button_home" == hitInfo.collider.gameObject.name) {
-					var goX2 = 10000;
 					var bggo = bgGameObject.transform.position;
-					bggo.x = goX2;
+					bggo.x = 10000;
 					bgGameObject.transform.position = bggo;
 					Time.timeScale = 1f;
 					Application.LoadLevel("Home");
@@ -193,16 +186,14 @@ public class GameController : MonoBehaviour {
 						// Each axis follows the pointer only while it is inside its bounds (x -391
 						// to 391, y -583 to 286), so a piece stops at an edge.
 						if(pos.x > -391 && pos.x < 391) {
-							var goX = pos.x;
 							var gosoff = selectedGameObject.transform.position;
-							gosoff.x = goX;
+							gosoff.x = pos.x;
 							selectedGameObject.transform.position = gosoff;
 						}
 						
 						if(pos.y > -583 && pos.y < 286) {
-								var goY = pos.y;
 								var gosoff = selectedGameObject.transform.position;
-								gosoff.y = goY;
+								gosoff.y = pos.y;
 								selectedGameObject.transform.position = gosoff;
 						}
 					}

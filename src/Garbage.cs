@@ -56,25 +56,21 @@ public class Garbage : MonoBehaviour {
 	/// </summary>
 	virtual public IEnumerator Help(int num) {
 		if(num == 1) {
-			var gox = 0;
 			var gosoff = help1GameObject.transform.position;
-			gosoff.x = gox;
+			gosoff.x = 0;
 			help1GameObject.transform.position = gosoff;
 			yield return new WaitForSeconds(2);
-			var gox2 = 5000;
 			var go = help1GameObject.transform.position;
-			go.x = gox2;
+			go.x = 5000;
 			help1GameObject.transform.position = go;
 		}
 		if(num == 2) {
-			var gox = 0;
 			var gosoff = help2GameObject.transform.position;
-			gosoff.x = gox;
+			gosoff.x = 0;
 			help2GameObject.transform.position = gosoff;
 			yield return new WaitForSeconds(2);
-			var gox2 = 5000;
 			var go = help2GameObject.transform.position;
-			go.x = gox2;
+			go.x = 5000;
 			help2GameObject.transform.position = go;
 		}	
 	}
