@@ -45,23 +45,23 @@ public class Button : MonoBehaviour {
 					// Turning sound off puts the off button at the on button's x and moves the on
 					// button to x 400, so only one shows. The choice is stored as 0 under the
 					// Sound key.
-					var gosoff = GameController.button_sound_offGameObject.transform.position;
-					gosoff.x = GameController.button_sound_onGameObject.transform.position.x;
-					GameController.button_sound_offGameObject.transform.position = gosoff;
-					var go = GameController.button_sound_onGameObject.transform.position;
-					go.x = 400;
-					GameController.button_sound_onGameObject.transform.position = go;
+					var offPosition = GameController.button_sound_offGameObject.transform.position;
+					offPosition.x = GameController.button_sound_onGameObject.transform.position.x;
+					GameController.button_sound_offGameObject.transform.position = offPosition;
+					var onPosition = GameController.button_sound_onGameObject.transform.position;
+					onPosition.x = 400;
+					GameController.button_sound_onGameObject.transform.position = onPosition;
 					GameController.sound = 0;
 					PlayerPrefs.SetInt("Sound", GameController.sound);
 				} else if (gs == "button_sound_off") {
 					// This mirrors the branch above. The on button takes the off button's x, the
 					// off button goes to x 400, and 1 is stored under Sound.
-					var gosoff = GameController.button_sound_onGameObject.transform.position;
-					gosoff.x = GameController.button_sound_offGameObject.transform.position.x;
-					GameController.button_sound_onGameObject.transform.position = gosoff;
-					var go = GameController.button_sound_offGameObject.transform.position;
-					go.x = 400;
-					GameController.button_sound_offGameObject.transform.position = go;
+					var onPosition = GameController.button_sound_onGameObject.transform.position;
+					onPosition.x = GameController.button_sound_offGameObject.transform.position.x;
+					GameController.button_sound_onGameObject.transform.position = onPosition;
+					var offPosition = GameController.button_sound_offGameObject.transform.position;
+					offPosition.x = 400;
+					GameController.button_sound_offGameObject.transform.position = offPosition;
 					GameController.sound = 1;
 					PlayerPrefs.SetInt("Sound", GameController.sound);
 				}

@@ -53,12 +53,12 @@ public class GameController : MonoBehaviour {
 		// does.
 		GameController.sound = PlayerPrefs.GetInt("Sound", 1);
 		if(GameController.sound == 0) {
-			var gosoff = GameController.button_sound_offGameObject.transform.position;
-			gosoff.x = GameController.button_sound_onGameObject.transform.position.x;
-			GameController.button_sound_offGameObject.transform.position = gosoff;
-			var go = GameController.button_sound_onGameObject.transform.position;
-			go.x = 400;
-			GameController.button_sound_onGameObject.transform.position = go;
+			var offPosition = GameController.button_sound_offGameObject.transform.position;
+			offPosition.x = GameController.button_sound_onGameObject.transform.position.x;
+			GameController.button_sound_offGameObject.transform.position = offPosition;
+			var onPosition = GameController.button_sound_onGameObject.transform.position;
+			onPosition.x = 400;
+			GameController.button_sound_onGameObject.transform.position = onPosition;
 		}
 		
 		// Lays out the 12 shuffled pieces in a 4x3 grid at z -0.5. x = i*230-350 gives -350 to
@@ -108,9 +108,9 @@ public class GameController : MonoBehaviour {
 	/// time.
 	/// </summary>
 	virtual public IEnumerator Countdown() {
-		var bgGameObject = BackgroundCountdownGameObject.transform.position;
-		bgGameObject.x = 0;
-		BackgroundCountdownGameObject.transform.position = bgGameObject;
+		var onScreen = BackgroundCountdownGameObject.transform.position;
+		onScreen.x = 0;
+		BackgroundCountdownGameObject.transform.position = onScreen;
 		
 		countdown1GameObject.active = false;
 		countdown2GameObject.active = false;
@@ -121,9 +121,9 @@ public class GameController : MonoBehaviour {
 		countdown1GameObject.active = true;
 		countdown2GameObject.active = false;
 		yield return new WaitForSeconds(1);
-		var bgGameObject2 = BackgroundCountdownGameObject.transform.position;
-		bgGameObject2.x = 10000;
-		BackgroundCountdownGameObject.transform.position = bgGameObject2;
+		var offScreen = BackgroundCountdownGameObject.transform.position;
+		offScreen.x = 10000;
+		BackgroundCountdownGameObject.transform.position = offScreen;
 		time = 0;
 		start_time = Time.time;
 		timer_start = true;
@@ -142,24 +142,24 @@ public class GameController : MonoBehaviour {
 				if("button_pause" == hitInfo.collider.gameObject.name) {
 				if(GameController.pause == false) {
 					GameController.pause = true;
-					var bggo = bgGameObject.transform.position;
-					bggo.x = 0;
-					bgGameObject.transform.position = bggo;
+					var onScreen = bgGameObject.transform.position;
+					onScreen.x = 0;
+					bgGameObject.transform.position = onScreen;
 					Time.timeScale = 0;
 					}
 				}
 				if("button_resume" == hitInfo.collider.gameObject.name) {
 					GameController.pause = false;
-					var bggo = bgGameObject.transform.position;
-					bggo.x = 10000;
-					bgGameObject.transform.position = bggo;
+					var offScreen = bgGameObject.transform.position;
+					offScreen.x = 10000;
+					bgGameObject.transform.position = offScreen;
 					Time.timeScale = 1f;
 					return ;
 				}
 				if("button_home" == hitInfo.collider.gameObject.name) {
-					var bggo = bgGameObject.transform.position;
-					bggo.x = 10000;
-					bgGameObject.transform.position = bggo;
+					var offScreen = bgGameObject.transform.position;
+					offScreen.x = 10000;
+					bgGameObject.transform.position = offScreen;
 					Time.timeScale = 1f;
 					Application.LoadLevel("Home");
 				}
@@ -186,15 +186,15 @@ public class GameController : MonoBehaviour {
 						// Each axis follows the pointer only while it is inside its bounds (x -391
 						// to 391, y -583 to 286), so a piece stops at an edge.
 						if(pos.x > -391 && pos.x < 391) {
-							var gosoff = selectedGameObject.transform.position;
-							gosoff.x = pos.x;
-							selectedGameObject.transform.position = gosoff;
+							var piecePosition = selectedGameObject.transform.position;
+							piecePosition.x = pos.x;
+							selectedGameObject.transform.position = piecePosition;
 						}
 						
 						if(pos.y > -583 && pos.y < 286) {
-								var gosoff = selectedGameObject.transform.position;
-								gosoff.y = pos.y;
-								selectedGameObject.transform.position = gosoff;
+								var piecePosition = selectedGameObject.transform.position;
+								piecePosition.y = pos.y;
+								selectedGameObject.transform.position = piecePosition;
 						}
 					}
 				}	

@@ -56,22 +56,22 @@ public class Garbage : MonoBehaviour {
 	/// </summary>
 	virtual public IEnumerator Help(int num) {
 		if(num == 1) {
-			var gosoff = help1GameObject.transform.position;
-			gosoff.x = 0;
-			help1GameObject.transform.position = gosoff;
+			var onScreen = help1GameObject.transform.position;
+			onScreen.x = 0;
+			help1GameObject.transform.position = onScreen;
 			yield return new WaitForSeconds(2);
-			var go = help1GameObject.transform.position;
-			go.x = 5000;
-			help1GameObject.transform.position = go;
+			var offScreen = help1GameObject.transform.position;
+			offScreen.x = 5000;
+			help1GameObject.transform.position = offScreen;
 		}
 		if(num == 2) {
-			var gosoff = help2GameObject.transform.position;
-			gosoff.x = 0;
-			help2GameObject.transform.position = gosoff;
+			var onScreen = help2GameObject.transform.position;
+			onScreen.x = 0;
+			help2GameObject.transform.position = onScreen;
 			yield return new WaitForSeconds(2);
-			var go = help2GameObject.transform.position;
-			go.x = 5000;
-			help2GameObject.transform.position = go;
+			var offScreen = help2GameObject.transform.position;
+			offScreen.x = 5000;
+			help2GameObject.transform.position = offScreen;
 		}	
 	}
 	
