@@ -13,9 +13,8 @@ public class Button : MonoBehaviour {
 	
 	void Update () {
 		if(Input.GetMouseButtonDown(0)) {
-			Ray ray = new Ray();
-			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitInfo = new RaycastHit();
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hitInfo;
 			// Only the first collider within 10000 units of the click decides the action, matched
 			// by exact object name.
 			if(Physics.Raycast(ray, out hitInfo, 10000)) {

@@ -71,7 +71,7 @@ public class GameController : MonoBehaviour {
 			for (var j = 0; j < 3; j++) { 
 				var go = (GameObject)Instantiate(numberGameObject, new Vector3((i * 230) - 350, (j * 250) - 250, -0.5f), Quaternion.identity);
 				((exSpriteFont)go.transform.Find("Number").gameObject.GetComponent(typeof(exSpriteFont))).text = number[count];
-				go.name = "" + number[count];
+				go.name = number[count];
 				count++;
 			}
 		}
@@ -132,9 +132,8 @@ public class GameController : MonoBehaviour {
 	
 	void Update () {
 		if(Input.GetMouseButtonDown(0)) {
-			Ray ray = new Ray();
-			RaycastHit hitInfo = new RaycastHit();
-			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hitInfo;
 			if(Physics.Raycast(ray, out hitInfo, 10000)) {
 				// Pause shows the Background overlay at x 0 and sets timeScale to 0. Resume and
 				// home move it to x 10000 and restore timeScale 1, since timeScale carries over

@@ -12,7 +12,7 @@ public class HighScore : MonoBehaviour {
 		// Scores are stored as one pipe-separated string. When the key is missing, five 99999999
 		// placeholders stand in and show as ---.
 		if (PlayerPrefs.HasKey (note)) {	//キーが有ればスコアを文字列から読み込む
-			high_scores = PlayerPrefs.GetString (note).Split ("|" [0]);
+			high_scores = PlayerPrefs.GetString (note).Split ('|');
 		} else {							//キーが無ければ、"99999999" (String) をセットしておく
 			for (var i=0; i<nCount; i++) {
 				high_scores[i] = "99999999";

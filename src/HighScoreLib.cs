@@ -15,7 +15,7 @@ public class HighScoreLib : MonoBehaviour {
 
 		string note = "HighScores";
 		if (PlayerPrefs.HasKey (note)) {	//キーが有ればスコアを文字列から読み込む
-			high_scores = PlayerPrefs.GetString (note).Split ("|" [0]);
+			high_scores = PlayerPrefs.GetString (note).Split ('|');
 		} else {							//キーが無ければ、"99999999" (String) をセットしておく
 			for (var i=0; i<highScoreSize; i++) {
 				high_scores[i] = "99999999";
@@ -43,7 +43,7 @@ public class HighScoreLib : MonoBehaviour {
 			
 			string note = "HighScores";
 			if (PlayerPrefs.HasKey (note)) {	//キーが有ればスコアを文字列から読み込む
-				high_scores = PlayerPrefs.GetString (note).Split ("|" [0]);
+				high_scores = PlayerPrefs.GetString (note).Split ('|');
 			} else {							//キーが無ければ、"99999999" (String) をセットしておく
 				for (var i=0; i<highScoreSize; i++) {
 					high_scores[i] = "99999999";
