@@ -18,29 +18,29 @@ public class Button : MonoBehaviour {
 			// Only the first collider within 10000 units of the click decides the action, matched
 			// by exact object name.
 			if(Physics.Raycast(ray, out hitInfo, 10000)) {
-				var gs = hitInfo.collider.gameObject.name;
-				if(gs == "button_start") {
+				var clickedName = hitInfo.collider.gameObject.name;
+				if(clickedName == "button_start") {
 					StartCoroutine(buttonDown("button_start"));
 					Application.LoadLevel("Game");
-				} else if(gs == "button_highscore") {
+				} else if(clickedName == "button_highscore") {
 					StartCoroutine(buttonDown("button_highscore"));
 					Application.LoadLevel("HighScore");
-				} else if (gs == "button_home") {
+				} else if (clickedName == "button_home") {
 					StartCoroutine(buttonDown("button_home"));
 					Application.LoadLevel("Home");
-				} else if (gs == "button_retry") {
+				} else if (clickedName == "button_retry") {
 					StartCoroutine(buttonDown("button_retry"));
 					Application.LoadLevel("Game");
-				} else if (gs == "button_help") {
+				} else if (clickedName == "button_help") {
 					StartCoroutine(buttonDown("button_help"));
 					Application.LoadLevel("Help");
-				} else if (gs == "button_moregames") {
+				} else if (clickedName == "button_moregames") {
 					Application.OpenURL("market://search?q=pub:Selnodor");
-				} else if (gs == "button_worldranking") {
+				} else if (clickedName == "button_worldranking") {
 					return ;
-				} else if (gs == "button_moregames_ad") {
+				} else if (clickedName == "button_moregames_ad") {
 					moregameAD();
-				} else if (gs == "button_sound_on") {
+				} else if (clickedName == "button_sound_on") {
 					// Turning sound off puts the off button at the on button's x and moves the on
 					// button to x 400, so only one shows. The choice is stored as 0 under the
 					// Sound key.
@@ -52,7 +52,7 @@ public class Button : MonoBehaviour {
 					GameController.button_sound_onGameObject.transform.position = onPosition;
 					GameController.sound = 0;
 					PlayerPrefs.SetInt("Sound", GameController.sound);
-				} else if (gs == "button_sound_off") {
+				} else if (clickedName == "button_sound_off") {
 					// This mirrors the branch above. The on button takes the off button's x, the
 					// off button goes to x 400, and 1 is stored under Sound.
 					var onPosition = GameController.button_sound_onGameObject.transform.position;
